@@ -1,0 +1,21 @@
+using UnityEngine;
+using PathologicalGames;
+
+public class RecycleJump : Recycle
+{
+	public override void Remove ()
+	{
+		// Smoke shares the cloud's parent, so it moves with the same layer.
+		Transform smoke = PathologicalGames.PoolManager.Pools["Effect"].Spawn("Smoke", this.transform.position, Quaternion.identity);
+		smoke.parent = transform.parent;
+		base.Remove();
+		SoundManager.PlaySFX("cloud");
+	}
+
+	public void Deactive()
+	{
+		// Deactive removes the cloud right away, without the shrink tween.
+		MapGenerate.instance.RemoveObj(this.transform);
+		this.Remove();
+	}
+}
