@@ -39,7 +39,7 @@ public class PLayerController : MonoBehaviour
     /// positive product means moving in the jump direction. ChangeGravity flips it together with
     /// Physics2D.gravity, and the two must stay in step.
     /// </summary>
-    public int gravity = -1;
+    public int gravity = 1;
     private float radius = 1f;
     public string catjumpSound;
 

@@ -8,7 +8,12 @@ public class SoundSetting : MonoBehaviour
   private void Start()
   {
     // Sound is on when no setting has been saved.
-    sound = PlayerPrefs.GetInt("SOUND", 1) == 1;
+    sound = PlayerPrefs.GetInt("sound", 1) == 1;
+    ShowLabel();
+  }
+
+  private void ShowLabel()
+  {
     if (sound)
     {
       label.text = "Sound On";
@@ -21,5 +26,11 @@ public class SoundSetting : MonoBehaviour
 
   public void OnSoundClick()
   {
+    // Flips the setting the way the menu's sound button does.
+    sound = !sound;
+    PlayerPrefs.SetInt("sound", sound ? 1 : 0);
+    SoundManager.MuteMusic(!sound);
+    SoundManager.MuteSFX(!sound);
+    ShowLabel();
   }
 }

@@ -1,0 +1,3 @@
+public class CustomLocalization {
+	public static string language;
+}
