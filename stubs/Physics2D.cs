@@ -43,7 +43,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+		internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
 		static IEnumerable<Collider2D> Colliders(int mask, bool activeOnly = true) => Engine.objects
 			.Where(g => (!activeOnly || g.activeInHierarchy) && (mask >> g.layer & 1) == 1)
