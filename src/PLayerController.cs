@@ -375,9 +375,9 @@ public class PLayerController : MonoBehaviour
         }
         else if (tag == "obstacle")
         {
-            // The int cast truncates, so only an angle of exactly 180 counts as upside down. Such
+            // Rounded, so an angle that reads back just below 180 still counts as upside down. Such
             // obstacles knock the body down (-1); the others knock it up 2 units.
-            if ((int)coll.transform.eulerAngles.z == 180 || (int)coll.transform.eulerAngles.z == - 180)
+            if (Mathf.RoundToInt(coll.transform.eulerAngles.z) == 180 || Mathf.RoundToInt(coll.transform.eulerAngles.z) == - 180)
             {
                 DeathActive1(-1);
             }

@@ -12,6 +12,12 @@ public class RecycleJump : Recycle
 		SoundManager.PlaySFX("cloud");
 	}
 
+	private void OnEnable()
+	{
+		// Passing a cloud untags it; a pooled cloud is tagged jump again when reused.
+		this.tag = "jump";
+	}
+
 	public void Deactive()
 	{
 		// Deactive removes the cloud right away, without the shrink tween.

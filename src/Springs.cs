@@ -6,10 +6,12 @@ public class Springs : MonoBehaviour
   public GameObject activeImage;
 
   /// <summary>
-  /// A pooled spring is reset on each enable; the active image starts flat (y scale 0).
+  /// A pooled spring is reset on each enable, tagged ground_jump again; the active image starts
+  /// flat (y scale 0).
   /// </summary>
   private void OnEnable()
   {
+    this.tag = "ground_jump";
     this.normalImage.SetActive(true);
     this.activeImage.transform.localScale = new Vector3(1, 0, 1);
     this.activeImage.SetActive(false);

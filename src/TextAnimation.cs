@@ -17,7 +17,7 @@ public class TextAnimation : MonoBehaviour
 
     private void Start()
     {
-		base.InvokeRepeating(string.Intern("RunAnim"), 0f, 2f);
+		base.Invoke(string.Intern("RunAnim"), 0f);
     }
 
     private void RunAnim()

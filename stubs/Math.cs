@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's vectors and quaternion: the fields, constants and operators that
-// the game's scripts use.
+// Stand-in for the Unity engine's vectors, quaternion and Mathf: the fields, constants, operators
+// and functions that the game's scripts use.
 namespace UnityEngine
 {
 	public struct Vector2
@@ -52,5 +52,10 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public static Quaternion identity;
+	}
+
+	public static class Mathf
+	{
+		public static int RoundToInt(float f) => (int)System.Math.Round(f);
 	}
 }

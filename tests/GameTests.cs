@@ -76,6 +76,18 @@ public class GameTests
 		Assert.True(Admanager.instance.created && Admanager.instance.shown);
 		Assert.Equal("Menu", GoogleAnalytics.instance.screen);
 
+		// The title animates one letter at a time, 2 to 6 seconds apart.
+		var letters = Get<TextAnimation>("Title").anim;
+		int runs = 0;
+		for (int frame = 0; frame < 60 / Time.deltaTime; frame++)
+		{
+			Engine.Step();
+			runs += letters.Count(a => a.state != null);
+			foreach (var a in letters)
+				a.state = null;
+		}
+		Assert.InRange(runs, 10, 31);
+
 		PlayerPrefs.SetInt("sound", 0);
 		Open("Menu");
 		Assert.True(SoundManager.musicMuted && SoundManager.sfxMuted);
@@ -273,6 +285,9 @@ public class GameTests
 		Open("Level", "wait 2.15", "tap", "wait 1");
 		Assert.True(Shown("cloud"));
 		Assert.Equal("Untagged", Obj("cloud").tag);
+		Type("RecycleJump.Remove");
+		PoolManager.Pools["GamePool"].Spawn("cloud", Vector3.zero, Quaternion.identity);
+		Assert.Equal("jump", Obj("cloud").tag);
 	}
 
 	[Fact]
@@ -360,5 +375,6 @@ public class GameTests
 		Assert.Same(Obj("spring").transform, again);
 		Assert.True(Shown("spring_normal") && !Shown("spring_active"));
 		Assert.Equal(0, Obj("spring_active").transform.localScale.y);
+		Assert.Equal("ground_jump", Obj("spring").tag);
 	}
 }
