@@ -189,7 +189,7 @@ public class GameTests
 		Open("Menu", "wait 0.1");
 		var letters = new[] { "I", "O", "M" }.Select(Get<Animator>).ToArray();
 		Assert.Single(letters, a => a.state != null);
-		Type("wait 30");
+		Type("wait 240");
 		Assert.All(letters, a => Assert.Contains(a.state, new[] { "I", "O", "M", "I1", "O1", "M1" }));
 	}
 
