@@ -203,7 +203,7 @@ public class PLayerController : MonoBehaviour
         }
         else
         {
-            LeanTween.move(this.cam.gameObject, new Vector3(transform.position.x, transform.position.y, -500), 3);
+            LeanTween.move(this.cam, new Vector3(transform.position.x, transform.position.y, -500), 3);
             // Zooms in at 1 unit per second until the orthographic size reaches 3.
             if (this.cam.camera.orthographicSize > 3)
             {
@@ -359,7 +359,7 @@ public class PLayerController : MonoBehaviour
         GameManager.instance.OnGameOverUI();
         MovingLayer.instance.v = 0;
         this.animator.Play("Die1");
-        LeanTween.moveY(this.rotateRoot.gameObject, this.rotateRoot.transform.position.y + 2*direct, JUMP_VALUE).
+        LeanTween.moveY(this.rotateRoot.gameObject, this.rotateRoot.position.y + 2*direct, JUMP_VALUE).
                   setEase(LeanTweenType.easeOutExpo);
         SoundManager.StopMusicImmediately();
         SoundManager.PlaySFX("Cat_cactus");

@@ -6,7 +6,7 @@ public class RecycleJump : Recycle
 	public override void Remove ()
 	{
 		// Smoke shares the cloud's parent, so it moves with the same layer.
-		Transform smoke = PathologicalGames.PoolManager.Pools["Effect"].Spawn("Smoke", this.transform.position, Quaternion.identity);
+		Transform smoke = PoolManager.Pools["Effect"].Spawn("Smoke", this.transform.position, Quaternion.identity);
 		smoke.parent = transform.parent;
 		base.Remove();
 		SoundManager.PlaySFX("cloud");
